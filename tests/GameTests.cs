@@ -216,14 +216,15 @@ public class GameTests
 	}
 
 	[Theory]
-	[InlineData("acc_mainGameScene")]
-	[InlineData("acc_mainGame_2Players")]
-	[InlineData("acc_Level1")]
-	public void PurchaseOnRecordHidesRemoveAdsButton(string scene)
+	[InlineData("acc_mainGameScene", "tap Circle")]
+	[InlineData("acc_mainGame_2Players", "touch Circle1")]
+	[InlineData("acc_Level1", "tap Circle")]
+	public void PurchaseOnRecordHidesRemoveAdsButton(string scene, string tap)
 	{
 		PlayerPrefs.SetInt("playerMadeAPurchase", 1);
 		Load(scene);
-		GameObject.Find("PostGamePopUp")?.SetActive(true);
+		Play("tap PreGamePopUp", tap, "wait 14");
+		Assert.True(Shown("MainMenuButton"));
 		Assert.False(Shown("RemoveAdsButton"));
 	}
 
