@@ -126,9 +126,7 @@ namespace UnityEngine
 
 	public class Object
 	{
-		string ownName;
-
-		public virtual string name { get => ownName; set => ownName = value; }
+		public virtual string name { get; set; }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -214,13 +212,11 @@ namespace UnityEngine
 
 		public Transform transform => gameObject.transform;
 
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public override string name => gameObject.name;
 
 		public string tag => gameObject.tag;
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 	}
 
 	public class Transform : Component
