@@ -26,19 +26,22 @@ public static class Program
 	{
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var command = words.FirstOrDefault();
-		var named = words.Skip(1).Select(GameObject.Find).ToArray();
 		var frames = 1;
 		if (command == "tap" && words.Length == 3 && float.TryParse(words[1], CultureInfo.InvariantCulture, out var x) && float.TryParse(words[2], CultureInfo.InvariantCulture, out var y))
 			Input.Click(new Vector3(x, y, 0));
-		else if ((command == "tap" && words.Length == 2 || command == "touch" && words.Length > 1) && named.Contains(null))
+		else if (command == "tap" && words.Length == 2 || command == "touch" && words.Length > 1)
 		{
-			Console.WriteLine("no active object named " + words[Array.IndexOf(named, null) + 1]);
-			return;
+			var named = words.Skip(1).Select(GameObject.Find).ToArray();
+			if (named.Contains(null))
+			{
+				Console.WriteLine("no active object named " + words[Array.IndexOf(named, null) + 1]);
+				return;
+			}
+			if (command == "tap")
+				Input.Click(named[0].transform.position);
+			else
+				Input.SetTouches(named.Select(o => new Touch(o.transform.position, TouchPhase.Began)).ToArray());
 		}
-		else if (command == "tap" && words.Length == 2)
-			Input.Click(named[0].transform.position);
-		else if (command == "touch" && words.Length > 1)
-			Input.SetTouches(named.Select(o => new Touch(o.transform.position, TouchPhase.Began)).ToArray());
 		else if (command == "esc")
 			Input.Press(KeyCode.Escape);
 		else if (command == "wait" && words.Length == 2 && double.TryParse(words[1], CultureInfo.InvariantCulture, out var seconds))
