@@ -18,7 +18,7 @@ public static class Scenes
 		settings.rateGameLink_googlePlay = "https://example.com/store/google/rate-game";
 		settings.numberOfTimesNeededToPlayForRateGameToAppear = 3;
 		var particles = new GameObject("Particles_Tap");
-		particles.AddComponent<ParicleDestroyScript>();
+		particles.AddComponent<ParticleDestroyScript>();
 		Resources.Add("Particles_Tap", particles);
 
 		Application.AddScene("acc_mainMenuScene", MainMenuScene);
@@ -27,7 +27,7 @@ public static class Scenes
 		Application.AddScene("acc_Levels", () => { });
 		Application.AddScene("acc_Level1", () => LevelScene(10, false));
 		Application.AddScene("acc_Level2", () => LevelScene(15, true));
-		Application.AddScene("acc_levelsDone", () => { LaySounds(); Text("LevelsDoneText", 0, 0).gameObject.AddComponent<g>(); });
+		Application.AddScene("acc_levelsDone", () => { LaySounds(); Text("LevelsDoneText", 0, 0).gameObject.AddComponent<LevelsDoneText>(); });
 	}
 
 	static GameObject Persistent(string name)

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public class g : MonoBehaviour {
+public class LevelsDoneText : MonoBehaviour {
 
 	public void Start () {
 		// Shown once all levels are finished.

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public class ParicleDestroyScript : MonoBehaviour {
+public class ParticleDestroyScript : MonoBehaviour {
 
 	public void Start () {
 		// Each spawned tap effect removes itself after 0.3 seconds, so particles do not pile up.
