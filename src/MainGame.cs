@@ -38,7 +38,7 @@ public class MainGame : MonoBehaviour
 		PreGamePopUp.SetActive(true);
 		PostGamePopUp.SetActive(false);
 		YourScorePopUp.SetActive(false);
-		sounds = (Sounds)GameObject.Find("Sounds").GetComponent(typeof(Sounds));
+		sounds = GameObject.Find("Sounds").GetComponent<Sounds>();
 		player = GameObject.Find("Circle");
 	}
 	public virtual void Start()

@@ -45,7 +45,7 @@ public class MainGame_2Players : MonoBehaviour
 		Player2WinPopUp.SetActive(false);
 		DrawPopUp.SetActive(false);
 		TimeUpPopUp.SetActive(false);
-		sounds = (Sounds)GameObject.Find("Sounds").GetComponent(typeof(Sounds));
+		sounds = GameObject.Find("Sounds").GetComponent<Sounds>();
 		player1 = GameObject.Find("Circle1");
 		player2 = GameObject.Find("Circle2");
 	}

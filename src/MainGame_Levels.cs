@@ -57,7 +57,7 @@ public class MainGame_Levels : MonoBehaviour
 		WinGamePopUp.SetActive(false); //win,loose popups are deactivated at start
 	    LooseGamePopup.SetActive(false);
 	    timer3DText.text = "Timer\n"+givenTimeInGame;
-	    scoreInGame3DText.text = (scoreInGame.ToString()); //assign initial value of the score to the text mesh
+	    scoreInGame3DText.text = scoreInGame.ToString(); //assign initial value of the score to the text mesh
 	    
 	    // Overwrites whatever prefab was set in the inspector with the Resources asset
 	    // "Particles_Tap".
@@ -184,7 +184,7 @@ public class MainGame_Levels : MonoBehaviour
     {
     	sounds.PlayTapSound();
     	scoreInGame--;
-    	scoreInGame3DText.text = (scoreInGame.ToString());	
+    	scoreInGame3DText.text = scoreInGame.ToString();	
     }
     
     /// <summary>

@@ -189,9 +189,7 @@ namespace UnityEngine
 			return component;
 		}
 
-		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
 		/// <summary>Calls the method on every MonoBehaviour of this object and its children that has it.</summary>
 		public void BroadcastMessage(string methodName, params object[] args)
