@@ -28,7 +28,7 @@ public class MainGame : MonoBehaviour
 	public 	GameObject player;
 	public 	Sounds sounds;
 
-	public virtual void Awake()
+	public void Awake()
 	{
 		if (PlayerPrefs.GetInt("playerMadeAPurchase") == 1)
 		{
@@ -40,7 +40,7 @@ public class MainGame : MonoBehaviour
 		sounds = GameObject.Find("Sounds").GetComponent<Sounds>();
 		player = GameObject.Find("Circle");
 	}
-	public virtual void Start()
+	public void Start()
 	{
 
 		timer3DText.text = "Timer\n" + givenTimeInGame;
@@ -52,7 +52,7 @@ public class MainGame : MonoBehaviour
 		Debug.Log("############ numberOfTimesPlayed = " + PlayerPrefs.GetInt("numberOfTimesPlayed"));
 
 	}
-	public virtual void Update()
+	public void Update()
 	{
 		if (Input.GetMouseButtonDown(0))
 		{
@@ -111,7 +111,7 @@ public class MainGame : MonoBehaviour
 	/// The best score is compared and written before the two-second wait so the "Best" text shown
 	/// with the result is already updated.
 	/// </summary>
-	public virtual IEnumerator GameOver()
+	public IEnumerator GameOver()
 	{
 		ShowChartBoostAd();
 		yourScoreGUI3DText.text = "Your Score\n" + scoreInGame;
@@ -125,7 +125,7 @@ public class MainGame : MonoBehaviour
 		YourScorePopUp.SetActive(false);
 		PostGamePopUp.SetActive(true);
 	}
-	public virtual void UpdateScoreInGame()
+	public void UpdateScoreInGame()
 	{
 		sounds.PlayTapSound();
 		scoreInGame++;
@@ -136,7 +136,7 @@ public class MainGame : MonoBehaviour
 	/// after the tenth, and the next call at 0 cancels the repeat, so the value never goes below
 	/// zero.
 	/// </summary>
-	public virtual void UpdateTime()
+	public void UpdateTime()
 	{
 		if (givenTimeInGame > 0)
 			givenTimeInGame --;
@@ -144,7 +144,7 @@ public class MainGame : MonoBehaviour
 			CancelInvoke("UpdateTime");
 		timer3DText.text = "Timer\n" + givenTimeInGame;
 	}
-	public virtual void ShowChartBoostAd()
+	public void ShowChartBoostAd()
 	{ 
 		if (GameObject.Find("ChartboostPersistentObject") != null)
 			GameObject.Find("ChartboostPersistentObject").BroadcastMessage("ShowChartboostAd_invoked");
@@ -152,7 +152,7 @@ public class MainGame : MonoBehaviour
 	/// <summary>
 	/// An appstore value not listed here opens nothing.
 	/// </summary>
-	public virtual void OpenMoreGames()
+	public void OpenMoreGames()
 	{ 
 		if (PlayerPrefs.GetString("appstore") == "google")
 			Application.OpenURL(PlayerPrefs.GetString("moreGamesPage_googlePlay"));
@@ -169,7 +169,7 @@ public class MainGame : MonoBehaviour
 		else if (PlayerPrefs.GetString("appstore") == "mobango")
 			Application.OpenURL(PlayerPrefs.GetString("moreGamesPage_mobango"));
 	}		
-	public virtual void Showleaderboards()
+	public void Showleaderboards()
 	{
 	}
 }

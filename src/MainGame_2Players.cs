@@ -32,7 +32,7 @@ public class MainGame_2Players : MonoBehaviour
 	public 	GameObject player2;
 	public 	Sounds sounds;
 
-	public virtual void Awake()
+	public void Awake()
 	{
 		if (PlayerPrefs.GetInt("playerMadeAPurchase") == 1)
 		{
@@ -48,7 +48,7 @@ public class MainGame_2Players : MonoBehaviour
 		player1 = GameObject.Find("Circle1");
 		player2 = GameObject.Find("Circle2");
 	}
-	public virtual void Start()
+	public void Start()
 	{
 		tapParticles = (GameObject) Resources.Load("Particles_Tap");
 		timer3DText.text = "Timer\n" + givenTimeInGame;
@@ -59,7 +59,7 @@ public class MainGame_2Players : MonoBehaviour
 		PlayerPrefs.SetInt("numberOfTimesPlayed", PlayerPrefs.GetInt("numberOfTimesPlayed") + 1);
 		Debug.Log("############ numberOfTimesPlayed = " + PlayerPrefs.GetInt("numberOfTimesPlayed"));
 	}
-	public virtual void Update()
+	public void Update()
 	{
 		// Every active touch is checked each frame, and only touches in the Began phase count, so
 		// holding a finger on a circle scores once and two players tapping in the same frame both
@@ -133,7 +133,7 @@ public class MainGame_2Players : MonoBehaviour
 	/// The winner is decided only after the two-second time-up popup, but scores cannot change
 	/// meanwhile because both circles are already untappable.
 	/// </summary>
-	public virtual IEnumerator GameOver()
+	public IEnumerator GameOver()
 	{
 		ShowChartBoostAd();
 		yield return new WaitForSeconds(2);
@@ -157,13 +157,13 @@ public class MainGame_2Players : MonoBehaviour
 			DrawPopUp.SetActive(true);
 
 	}
-	public virtual void UpdatePlayer1Score()
+	public void UpdatePlayer1Score()
 	{
 		sounds.PlayTapSound();
 		player1Score++;
 		player1Score3DText.text = player1Score.ToString();
 	}
-	public virtual void UpdatePlayer2Score()
+	public void UpdatePlayer2Score()
 	{
 		sounds.PlayTapSound();
 		player2Score++;
@@ -173,7 +173,7 @@ public class MainGame_2Players : MonoBehaviour
 	/// Ticks once per second from the first tap; at 10 the timer reaches 0 after ten calls, and the
 	/// following call cancels the repeat.
 	/// </summary>
-	public virtual void UpdateTime()
+	public void UpdateTime()
 	{
 		if (givenTimeInGame > 0)
 			givenTimeInGame --;
@@ -181,7 +181,7 @@ public class MainGame_2Players : MonoBehaviour
 			CancelInvoke("UpdateTime");
 		timer3DText.text = "Timer\n" + givenTimeInGame;
 	}
-	public virtual void ShowChartBoostAd()
+	public void ShowChartBoostAd()
 	{ 
 		if (GameObject.Find("ChartboostPersistentObject") != null)
 			GameObject.Find("ChartboostPersistentObject").BroadcastMessage("ShowChartboostAd_invoked");
@@ -189,7 +189,7 @@ public class MainGame_2Players : MonoBehaviour
 	/// <summary>
 	/// An appstore value not listed here opens nothing.
 	/// </summary>
-	public virtual void OpenMoreGames()
+	public void OpenMoreGames()
 	{ 
 		if (PlayerPrefs.GetString("appstore") == "google")
 			Application.OpenURL(PlayerPrefs.GetString("moreGamesPage_googlePlay"));
@@ -206,7 +206,7 @@ public class MainGame_2Players : MonoBehaviour
 		else if (PlayerPrefs.GetString("appstore") == "mobango")
 			Application.OpenURL(PlayerPrefs.GetString("moreGamesPage_mobango"));
 	}		
-	public virtual void Showleaderboards()
+	public void Showleaderboards()
 	{
 	}
 }
