@@ -26,18 +26,10 @@ public class MainGame_Levels : MonoBehaviour
 	private bool timerStarted = false;
 	private bool gameOver = false;
 	
-	public int givenTimeInGame; //how many seconds the player is given
+	public int givenTimeInGame = 10; //how many seconds the player is given
     public GameObject player;
     
     public Sounds sounds;
-    
-    /// <summary>
-    /// The constructor default of 10 applies only if the inspector value is not serialized over it.
-    /// </summary>
-    public MainGame_Levels()
-    {
-    	givenTimeInGame = 10;
-    }
     
     public void Awake()
     {
